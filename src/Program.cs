@@ -42,7 +42,10 @@ namespace scExcelToPDF
                 if (doc == null)
                 {
                     app.Quit();
-                    Marshal.ReleaseComObject((System.Object)app);
+                    if (Marshal.IsComObject(app))
+                    {
+                        Marshal.ReleaseComObject((System.Object)app);
+                    }
                     return -2;
                 }
 
@@ -61,7 +64,10 @@ namespace scExcelToPDF
                 doc.Saved = true;
                 object saveChanges = Microsoft.Office.Interop.Excel.XlSaveAction.xlDoNotSaveChanges;
                 doc.Close(saveChanges, m, m);
-                Marshal.ReleaseComObject((System.Object)doc);
+                if (Marshal.IsComObject(doc))
+                {
+                    Marshal.ReleaseComObject((System.Object)doc);
+                }
                 doc = null;
             }
             catch (System.Exception ex)
@@ -75,7 +81,10 @@ namespace scExcelToPDF
                 if (app != null)
                 {
                     app.Quit();
-                    Marshal.ReleaseComObject((System.Object)app);
+                    if (Marshal.IsComObject(app))
+                    {
+                        Marshal.ReleaseComObject((System.Object)app);
+                    }
                 }
 
                 app = null;
