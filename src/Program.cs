@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Runtime;
 
@@ -34,8 +35,9 @@ namespace scExcelToPDF
                 app.Visible = false;
                 app.ScreenUpdating = false;
                 app.DisplayAlerts = false;
-                var inputFile = args[0];
-                var outFile = args[1];
+                // Excel has its own working folder.
+                var inputFile = Path.GetFullPath(args[0]);
+                var outFile = Path.GetFullPath(args[1]);
                 // Missing.Value leaves every optional Open parameter at Excel's default, so only
                 // the path is supplied.
                 var doc = app.Workbooks.Open(inputFile, m, m, m, m, m, m, m, m, m, m, m, m, m, Missing.Value);
