@@ -46,7 +46,7 @@ namespace scExcelToPDF
                     app.Quit();
                     if (Marshal.IsComObject(app))
                     {
-                        Marshal.ReleaseComObject((System.Object)app);
+                        Marshal.ReleaseComObject(app);
                     }
                     return -2;
                 }
@@ -68,7 +68,7 @@ namespace scExcelToPDF
                 doc.Close(saveChanges, m, m);
                 if (Marshal.IsComObject(doc))
                 {
-                    Marshal.ReleaseComObject((System.Object)doc);
+                    Marshal.ReleaseComObject(doc);
                 }
                 doc = null;
             }
@@ -85,7 +85,7 @@ namespace scExcelToPDF
                     app.Quit();
                     if (Marshal.IsComObject(app))
                     {
-                        Marshal.ReleaseComObject((System.Object)app);
+                        Marshal.ReleaseComObject(app);
                     }
                 }
 
