@@ -52,10 +52,9 @@ namespace scExcelToPDF
                 }
 
                 doc.Final = false;
-                var output = outFile;
                 // Only the type and the output path are set; msoFalse for the fifth argument keeps
                 // the exported PDF from being opened after publishing.
-                doc.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, output, 
+                doc.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, outFile, 
                     m, m, MsoTriState.msoFalse, 
                     m, m, 
                     m, m
